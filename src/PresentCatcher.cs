@@ -19,7 +19,7 @@ public class PresentCatcher : MonoBehaviour {
 	{
 		if (other.name == "present")
 		{
-			other.gameObject.GetComponent<PresentBehaviour>().Caught();
+			other.gameObject.GetComponent<Present>().Caught();
 		}
 	}
 }

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HouseWindow : MonoBehaviour
+{
+    public Sprite Dark, Bright;
+}
