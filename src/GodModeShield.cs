@@ -33,6 +33,7 @@ public class GodModeShield : MonoBehaviour {
         sr.enabled = true;
         cc2d.enabled = true;
 
+        CancelInvoke("ReduceShield");
         InvokeRepeating("ReduceShield", .5f, .25f);
     }
 

@@ -86,11 +86,12 @@ public class PresentSpawner : MonoBehaviour
     }
 
     /// <summary>
-    /// Every call schedules another call 40 to 69 seconds later, even when a frenzy is already
-    /// running and none is started.
+    /// Every call schedules the next call 40 to 69 seconds later, in place of any still pending,
+    /// even when a frenzy is already running and none is started.
     /// </summary>
     public void SetCrazyPresentSpawningMode () {
         var t = Random.Range (40, 70);
+        CancelInvoke ("SetCrazyPresentSpawningMode");
         Invoke ("SetCrazyPresentSpawningMode", t);
         if (!_crazyMode) {
             StartCoroutine (CrazyMode ());
