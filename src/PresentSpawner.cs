@@ -21,7 +21,7 @@ public class PresentSpawner : MonoBehaviour
     #region Constants
     public float MinX = -80f;
     public float MaxX = 80f;
-    public float BottomY_Priderel = -21;
+    public float BottomY = -21;
     public float MinY = 58f;
     public float MaxY = 60f;
     public float MinGravity = .25f;
@@ -54,7 +54,7 @@ public class PresentSpawner : MonoBehaviour
 
         go = GameObject.Find ("bottomEdge");
         if (go != null) {
-            BottomY_Priderel = go.transform.position.y;
+            BottomY = go.transform.position.y;
         }
 
         go = GameObject.Find ("topEdge");
