@@ -41,7 +41,7 @@ public class GodModeShield : MonoBehaviour {
     {
         // The fade fraction is 1 - timeOut/10, e.g. timeOut 7.5 is a quarter of the way to
         // transparent.
-        sr.color = Color.Lerp(TeamColor, transparentColor, 1 - timeOut /10f);
+        sr.color = Color.Lerp(TeamColor, transparentColor, 1 - timeOut / defaultTimeout);
 
         timeOut -= 0.25f;
 
