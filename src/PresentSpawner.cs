@@ -141,14 +141,13 @@ public class PresentSpawner : MonoBehaviour
         var x = Random.Range (MinX, MaxX);
         var y = Random.Range (MinY, MaxY);
         var t = Random.Range (MinNextTime, MaxNextTime);
-        var g = MinGravity;
 
         var objectCopy = Instantiate (present, new Vector3 (x, y), Quaternion.identity) as GameObject;
         objectCopy.name = "present";
         objectCopy.tag = "FallingPresent";
         
         var rigidBody2D = objectCopy.GetComponent<Rigidbody2D> ();
-        rigidBody2D.gravityScale = g;
+        rigidBody2D.gravityScale = MinGravity;
         rigidBody2D.mass = .5f;
 
         var pBeh = objectCopy.GetComponent<Present> ();
